@@ -1,0 +1,70 @@
+using UnityEngine;
+
+/// <summary>
+/// The grandmother in the fourth turnip scene pulls from 3 s to 16 s. This never changes the game
+/// state.
+/// </summary>
+public class BabaForthSceneController : MonoBehaviour
+{
+
+	public Animator anim;
+	private bool StartScene=false;
+
+
+	// Update is called once per frame
+	void  Update ()
+	{
+		if (GameServer._instance.scene==GameScene.SceneForthTurnip) {
+					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.zero) {
+						anim.SetBool ("cry", false);
+							anim.SetBool ("run", false);
+								anim.SetBool ("pull", false);
+
+			StartScene=false;
+
+			this.transform.localEulerAngles = new Vector3(0f,180f,0f);
+			
+						
+					}
+					if (GameServer._instance.state == GameState.SceneStop) {
+			this.transform.localEulerAngles = new Vector3(0f,180f,0f);
+							StartScene=false;
+							anim.SetBool ("cry", false);
+							anim.SetBool ("run", false);
+							anim.SetBool ("pull", false);
+					}
+
+					if (GameServer._instance.state == GameState.SceneStart) {
+			if (!StartScene)
+			{
+				StartScene=true;
+							this.transform.localEulerAngles = new Vector3(0f,270f,0f);
+							Invoke("StartPushAction",3.0f);
+				Invoke("StoptPushAction",16f);
+			}
+
+
+		}	
+
+	
+		}else{
+		// Leaving the scene cancels both timers, so none fires inside another scene.
+		CancelInvoke("StoptPushAction");
+		CancelInvoke("StartPushAction");
+		}
+	}
+	void StoptPushAction() {
+		
+			anim.SetBool ("pull", false);
+		this.transform.localEulerAngles = new Vector3(0f,270f,0f);
+		
+	}
+	void StartPushAction(){
+		this.transform.localEulerAngles = new Vector3(0f,180f,0f);
+
+			anim.SetBool ("run", false);
+			anim.SetBool ("pull", true);
+	}
+
+	
+}

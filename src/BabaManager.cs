@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class BabaManager : MonoBehaviour {
+
+
+
+
+	/// <summary>
+	/// The sound plays only in SceneStart, SceneStop or zero, so a tap during reset does nothing.
+	/// </summary>
+	public void BabaPressed(){
+
+
+		
+		Debug.Log ("BabaPressed");
+		
+		
+		if (GameServer._instance.state == GameState.SceneStart || GameServer._instance.state == GameState.SceneStop || GameServer._instance.state == GameState.zero) {
+			
+			Debug.Log ("BabaPressed+++---+++");
+			
+			GameServer._instance.PlayBaba();
+			
+		}	
+	}
+
+
+
+
+}
