@@ -18,7 +18,9 @@ public enum GameScene
 	SceneSecondChiken,
 	SceneTherdChiken,
 	SceneForthChiken,
-	ScenePuzzleFruits
+	ScenePuzzleFruits,
+	// The default value, while no page has chosen a scene.
+	zero = 0
 }
 
 /// <summary>
@@ -31,7 +33,10 @@ public enum GameState
 	SceneReset,
 	SceneStart,
 	SceneStop,
-	SceneClick
+	SceneClick,
+	// The default value, the idle state before anything is chosen.
+	None = 0,
+	zero = 0
 }
 
 /// <summary>
