@@ -13,6 +13,7 @@ public static class Game
 		if (!File.Exists(Application.dataPath)) WritePackage(Application.dataPath);
 		Player.RegisterScene("Start", Scenes.FirstScene);
 		Player.RegisterScene("Main", Scenes.MainScene);
+		Player.RegisterScene("Localisation", Scenes.LocalisationScene);
 		Player.LoadNow("Start");
 	}
 

@@ -9,9 +9,14 @@ using Microsoft.AspNetCore.Http;
 
 public static class VendorServer
 {
-	/// <summary>Usage: Server --urls http://127.0.0.1:PORT [--packs DIR]</summary>
+	/// <summary>Bytes a second at which a pack is sent, as over a phone's connection; 0 sends it at once.</summary>
+	public static int PackRate;
+
+	/// <summary>Usage: Server --urls http://127.0.0.1:PORT [--packs DIR] [--rate BYTES_A_SECOND]</summary>
 	public static void Main(string[] args)
 	{
+		int rate = System.Array.IndexOf(args, "--rate");
+		if (rate >= 0) PackRate = int.Parse(args[rate + 1]);
 		int at = System.Array.IndexOf(args, "--packs");
 		Build(args, at >= 0 ? args[at + 1] : "packs").Run();
 	}
@@ -26,9 +31,21 @@ public static class VendorServer
 				link = "http://" + request.Host + "/langs/" + id + ".zip"
 			})
 		}));
-		app.MapGet("/langs/{file}", (string file) => {
+		app.MapGet("/langs/{file}", async (string file, HttpResponse response) => {
 			string path = Path.Combine(packsDir, Path.GetFileName(file));
-			return File.Exists(path) ? Results.File(Path.GetFullPath(path), "application/zip") : Results.NotFound();
+			if (!File.Exists(path)) return Results.NotFound();
+			if (PackRate == 0) return Results.File(Path.GetFullPath(path), "application/zip");
+			byte[] data = File.ReadAllBytes(path);
+			response.ContentType = "application/zip";
+			response.ContentLength = data.Length;
+			// A tenth of a second's worth at a time.
+			int chunk = System.Math.Max(1, PackRate / 10);
+			for (int at = 0; at < data.Length; at += chunk) {
+				await response.Body.WriteAsync(data, at, System.Math.Min(chunk, data.Length - at));
+				await response.Body.FlushAsync();
+				await System.Threading.Tasks.Task.Delay(100);
+			}
+			return Results.Empty;
 		});
 		app.MapPost("/api/activate", () => Results.Json(new { status = "2", msg = "Нет такого серийного номера" }));
 		app.MapFallback((HttpRequest request) => request.Method == "GET" ? Results.Text("<html>online</html>") : Results.NotFound());

@@ -10,12 +10,15 @@ namespace UnityEngine
 	public class Object
 	{
 		static int nextId;
-		readonly int instanceId = ++nextId;
+		int instanceId = ++nextId;
 		string objectName = "";
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
 		public int GetInstanceID() { return instanceId; }
+
+		/// <summary>A copy made by Instantiate gets its own id.</summary>
+		internal void NewInstanceID() { instanceId = ++nextId; }
 
 		public static void DontDestroyOnLoad(Object target) { OwnerOf(target).keptOnLoad = true; }
 
@@ -177,6 +180,7 @@ namespace UnityEngine
 		internal Component Clone()
 		{
 			var c = (Component)MemberwiseClone();
+			c.NewInstanceID();
 			if (c is MonoBehaviour b) b.awoken = b.started = false;
 			return c;
 		}
