@@ -13,18 +13,21 @@ public static class Game
 		if (!File.Exists(Application.dataPath)) WritePackage(Application.dataPath);
 		Player.RegisterScene("Start", Scenes.FirstScene);
 		Player.RegisterScene("Main", Scenes.MainScene);
+		Player.RegisterScene("Loader", Scenes.LoaderScene);
+		Player.RegisterScene("ARScene", Scenes.ARScene);
+		Player.RegisterScene("ARDemoScene", Scenes.ARDemoScene);
 		Player.RegisterScene("Localisation", Scenes.LocalisationScene);
 		Player.LoadNow("Start");
 	}
 
-	/// <summary>The installed package: a silent narration clip per name in AudioClipsArray for the
-	/// built-in languages, and blank tracker data.</summary>
+	/// <summary>The installed package: a silent clip per name in AudioClipsArray for the built-in
+	/// languages (6 s for a story page's narration, 1 s for a line), and blank tracker data.</summary>
 	static void WritePackage(string path)
 	{
 		using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create)) {
-			byte[] clip = SilentMp3(1f);
+			byte[] line = SilentMp3(1f), story = SilentMp3(6f);
 			foreach (string language in new[] { "ru", "en" }) {
-				foreach (string name in new AudioClipsManager().AudioClipsArray) Write(zip, "assets/Languages/" + language + "/" + name + ".mp3", clip);
+				foreach (string name in new AudioClipsManager().AudioClipsArray) Write(zip, "assets/Languages/" + language + "/" + name + ".mp3", name.Contains("Scene") ? story : line);
 			}
 			Write(zip, "assets/QCAR/Princess.dat", new byte[0]);
 			Write(zip, "assets/QCAR/Princess.xml", new byte[0]);

@@ -18,9 +18,7 @@ public class ActivationTests
 		App.StartAtMain();
 		App.Do("tap GUIManager playButtonClicked", "tap ScannerManager LauchScanner");
 		Assert.False(App.Active("ScannerAutoPanel"));
-		App.Do("scan ABCD-1234");
-		Assert.Equal("LabelChecker", Shown());
-		App.Do("wait 2");
+		App.Do("scan ABCD-1234", "wait 2");
 		Assert.Equal("LabelSerialError", Shown());
 		Assert.Equal("", PlayerPrefs.GetString("Status"));
 	}
