@@ -10,7 +10,11 @@ static class Program
 		Game.Start(args.Length > 0 ? args[0] : "data");
 		string line;
 		while (!Player.quit && (line = Console.ReadLine()) != null) {
-			if (!Commands.Run(line)) break;
+			try {
+				if (!Commands.Run(line)) break;
+			} catch (Exception e) {
+				Console.WriteLine("bad command: " + line + " (" + e.Message + ")");
+			}
 		}
 	}
 }
