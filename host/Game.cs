@@ -11,6 +11,7 @@ public static class Game
 		Directory.CreateDirectory(dataDir);
 		Player.Reset(Path.GetFullPath(dataDir));
 		if (!File.Exists(Application.dataPath)) WritePackage(Application.dataPath);
+		I2.Loc.LocalizationManager.Languages = new System.Collections.Generic.List<string> { "English", "Russian" };
 		Player.RegisterScene("Start", Scenes.FirstScene);
 		Player.RegisterScene("Main", Scenes.MainScene);
 		Player.RegisterScene("Loader", Scenes.LoaderScene);

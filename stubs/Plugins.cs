@@ -67,7 +67,7 @@ namespace I2.Loc
 	public static class LocalizationManager
 	{
 		/// <summary>The interface languages, as the host lists them.</summary>
-		public static List<string> Languages = new List<string> { "English", "Russian" };
+		public static List<string> Languages = new List<string>();
 		public static string CurrentLanguage { get; set; }
 
 		public static bool HasLanguage(string language, bool allowDiscardingRegion, bool initialize) { return Languages.Contains(language); }

@@ -14,8 +14,17 @@ public class StartTests
 		Assert.Equal("MenuMusic", App.Playing("MainManager"));
 		Assert.Equal("IntroAudioClip", App.Playing("AudioClipsManager"));
 		Assert.Equal("ru", PlayerPrefs.GetString("Language"));
+		Assert.Equal("English", I2.Loc.LocalizationManager.CurrentLanguage);
 
-		App.Start(dataDir);
-		Assert.Equal("ru", PlayerPrefs.GetString("Language"));
+		// A second start keeps the language; a phone set to a listed interface language gets it.
+		Application.systemLanguage = SystemLanguage.Russian;
+		try {
+			App.Start(dataDir);
+			App.Do("wait 3.1");
+			Assert.Equal("ru", PlayerPrefs.GetString("Language"));
+			Assert.Equal("Russian", I2.Loc.LocalizationManager.CurrentLanguage);
+		} finally {
+			Application.systemLanguage = SystemLanguage.English;
+		}
 	}
 }
