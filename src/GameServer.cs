@@ -251,13 +251,14 @@ public class GameServer : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// A real scene change resets state and cancels pending timers so a StartScene or FinishScene
-	/// queued for the old scene cannot fire in the new one.
+	/// A real scene change resets state and cancels pending timers so a StartScene, StartSceneFruits
+	/// or FinishScene queued for the old scene cannot fire in the new one.
 	/// </summary>
 	public void SetGameScene(GameScene newScene) {
 		if (scene != newScene) {
 			state = GameState.SceneFirstStart;
 			CancelInvoke ("StartScene");
+			CancelInvoke ("StartSceneFruits");
 			CancelInvoke ("FinishScene");
 		}
 		scene = newScene;

@@ -129,6 +129,9 @@ public class ARTests
 		Assert.False(Singletone.Instance.flagModelTracked);
 		App.Do("show turnip6");
 		Assert.Equal(GameScene.ScenePuzzleFruits, Server.scene);
+		// The fruit question's timer is dropped with its page too.
+		App.Do("tap Sun SunPressed", "wait 0.3", "show turnip1", "wait 4");
+		Assert.Equal(GameState.SceneFirstStart, Server.state);
 	}
 
 	[Fact]
