@@ -7,7 +7,7 @@ namespace Vuforia
 {
 	public class CameraDevice
 	{
-		public enum CameraDirection { CAMERA_DEFAULT, CAMERA_BACK, CAMERA_FRONT }
+		public enum CameraDirection { CAMERA_BACK, CAMERA_FRONT }
 
 		public static CameraDevice Instance { get; } = new CameraDevice();
 
@@ -39,7 +39,7 @@ namespace Vuforia
 
 	public class TrackableBehaviour : MonoBehaviour
 	{
-		public enum Status { NOT_FOUND, UNKNOWN, UNDEFINED, DETECTED, TRACKED, EXTENDED_TRACKED }
+		public enum Status { NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
 
 		readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
 		public string TrackableName { get; set; }

@@ -81,7 +81,7 @@ namespace UnityEngine
 		public IEnumerable<string> TrueFlags { get { foreach (var f in flags) if (f.Value) yield return f.Key; } }
 	}
 
-	public enum TextureFormat { RGB24, RGBA32 }
+	public enum TextureFormat { RGB24 }
 
 	public class Texture : Object
 	{

@@ -175,7 +175,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 
 		internal Component Clone()
 		{
@@ -228,9 +227,6 @@ namespace UnityEngine
 				if (value != null) value.children.Add(this);
 			}
 		}
-
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public void Translate(Vector3 translation) { position = position + translation; }
 

@@ -25,7 +25,7 @@ namespace UnityEngine
 		public static void Press(KeyCode key) { pressed = key; }
 	}
 
-	public enum ScreenOrientation { Portrait, LandscapeLeft }
+	public enum ScreenOrientation { Portrait }
 
 	public static class Screen
 	{
@@ -49,9 +49,9 @@ namespace UnityEngine
 		public static void LogException(Exception e) { Console.WriteLine("EXCEPTION: " + e.GetType().Name + ": " + e.Message); }
 	}
 
-	public enum SystemLanguage { English, Russian, French, German, Spanish, Unknown }
+	public enum SystemLanguage { English, Russian }
 
-	public enum ThreadPriority { Low, BelowNormal, Normal, High }
+	public enum ThreadPriority { Low }
 
 	public static class Application
 	{
