@@ -29,7 +29,7 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			var map = new Dictionary<object, object>();
-			GameObject copy = OwnerOf(original).CloneInto(null, map);
+			OwnerOf(original).CloneInto(null, map);
 			foreach (object made in map.Values) {
 				if (made is Component c && !(made is Transform)) Remap(c, map);
 			}
