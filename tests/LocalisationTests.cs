@@ -56,7 +56,8 @@ public class LocalisationTests
 		Assert.Equal("English", Entry("en").GetComponentInChildren<UILabel>().text);
 
 		WaitForServerList();
-		Assert.Null(GameObject.Find("LocalisationItem_en"));
+		Assert.Equal(LanguageCheckerState.LanguageInstalledState, Entry("ru").LanguageState);
+		Assert.Equal("English", Entry("en").GetComponentInChildren<UILabel>().text);
 		Assert.Equal(LanguageCheckerState.LanguageMissedState, Entry("fr").LanguageState);
 		Assert.Equal("DownloadButton", Entry("fr").DownloadBtn.normalSprite);
 		Assert.Equal("French", Entry("fr").GetComponentInChildren<UILabel>().text);
@@ -131,6 +132,13 @@ public class LocalisationTests
 		Assert.Equal("FolkStorysTutorialAudioClip", App.Playing("AudioClipsManager"));
 		// The package's clips last 1 s, the pack's 2 s.
 		Assert.True(narration.clip.length > 1.5f);
+
+		// A later visit lists Russian again, and choosing it brings back the package's narration.
+		App.Do("tap GUIManager backButtonClicked", "wait 1", "tap GUIManager localizationButtonClicked");
+		WaitForServerList();
+		App.Do("tap LocalisationItem_ru SetupLanguage", "tap BackButton backButtonClicked", "wait 1", "tap GUIManager openTutorialButtonClicked", "wait 0.1");
+		Assert.Equal("ru", PlayerPrefs.GetString("Language"));
+		Assert.True(App.Get<AudioSource>("AudioClipsManager").clip.length < 1.5f);
 	}
 
 	[Fact]

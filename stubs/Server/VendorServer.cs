@@ -24,12 +24,14 @@ public static class VendorServer
 	public static WebApplication Build(string[] args, string packsDir)
 	{
 		WebApplication app = WebApplication.CreateBuilder(args).Build();
+		// The app's built-in languages, as its own list has them, then one entry per pack.
+		var builtIn = new[] { new { id = "en", name = "English", link = " " }, new { id = "ru", name = "Russian", link = " " } };
 		app.MapGet("/api/langs", (HttpRequest request) => Results.Json(new {
-			langs = Directory.GetFiles(packsDir, "*.zip").Select(Path.GetFileNameWithoutExtension).OrderBy(id => id).Select(id => new {
+			langs = builtIn.Concat(Directory.GetFiles(packsDir, "*.zip").Select(Path.GetFileNameWithoutExtension).OrderBy(id => id).Select(id => new {
 				id,
 				name = EnglishName(id),
 				link = "http://" + request.Host + "/langs/" + id + ".zip"
-			})
+			}))
 		}));
 		app.MapGet("/langs/{file}", async (string file, HttpResponse response) => {
 			string path = Path.Combine(packsDir, Path.GetFileName(file));
