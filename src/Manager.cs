@@ -73,6 +73,10 @@ public class Manager : MonoBehaviour {
 
 	}
 
+	void OnDestroy() {
+		ScreenshotManager.ImageFinishedSaving -= ImageAssetSaved;
+	}
+
 	void Update() {
 		
 		if (Input.GetKeyDown(KeyCode.Escape)) {

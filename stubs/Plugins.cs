@@ -16,6 +16,8 @@ public static class EasyCodeScanner
 
 	public static void Initialize() { }
 
+	internal static void Reset() { OnScannerMessage = OnScannerEvent = OnDecoderMessage = null; }
+
 	public static void launchScanner(bool showUI, string message, int symbols, bool forceLandscape)
 	{
 		Debug.Log("Phone scanner opened: " + message);
@@ -31,6 +33,8 @@ public static class EasyCodeScanner
 public static class ScreenshotManager
 {
 	public static event Action<string> ImageFinishedSaving;
+
+	internal static void Reset() { ImageFinishedSaving = null; }
 
 	public static string GalleryPath { get { return Path.Combine(Application.persistentDataPath, "..", "Gallery"); } }
 

@@ -146,6 +146,14 @@ public class ARMenuTests
 		App.Do("tap Manager buttonSavePressed", "wait 0.1");
 		Assert.False(App.Active("Preview"));
 		Assert.False(App.Active("Plash"));
+		// Back at the book after Main, a save is handled once, by the new menu alone.
+		App.Do("tap Manager backButtonClicked", "wait 0.1");
+		Player.LoadNow("ARScene");
+		App.Do("wait 0.1");
+		Snapshot();
+		string saved = App.Output("tap Manager buttonSavePressed", "wait 0.1");
+		Assert.Single(saved.Split('\n'), line => line.StartsWith("Toast:"));
+		Assert.False(App.Active("Preview"));
 	}
 
 	static int BigEndian(byte[] b, int at) { return b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3]; }

@@ -42,6 +42,9 @@ namespace UnityEngine
 			quit = false;
 			pendingLevel = loadedLevel = null;
 			Input.pressed = KeyCode.None;
+			// A new app process: the plug-ins' events have no subscribers yet.
+			EasyCodeScanner.Reset();
+			ScreenshotManager.Reset();
 			Application.Setup(dataDir);
 			PlayerPrefs.Open(Application.persistentDataPath + "/prefs.json");
 		}
@@ -149,6 +152,9 @@ namespace UnityEngine
 		internal static void DestroyObject(GameObject go)
 		{
 			foreach (Transform child in go.transform.children.ToArray()) DestroyObject(child.gameObject);
+			foreach (Component c in go.components.ToArray()) {
+				if (c is MonoBehaviour b) Call(b, FindMethod(b.GetType(), "OnDestroy"));
+			}
 			go.destroyed = true;
 			go.transform.parent = null;
 			objects.Remove(go);
@@ -208,13 +214,12 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Raises a plug-in event on each subscriber whose object still exists; a throw is
-		/// logged.</summary>
+		/// <summary>Raises a plug-in event on each subscriber, as a C# event does, destroyed objects'
+		/// ones too; a throw is logged.</summary>
 		public static void Raise(Delegate handlers, params object[] args)
 		{
 			if (handlers == null) return;
 			foreach (Delegate d in handlers.GetInvocationList()) {
-				if (d.Target is Component c && c.gameObject.destroyed) continue;
 				try {
 					d.DynamicInvoke(args);
 				} catch (TargetInvocationException e) {
