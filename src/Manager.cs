@@ -393,6 +393,8 @@ public class Manager : MonoBehaviour {
 		if (flagOpenMenuSettings) {
 			print("Settings");
 			hideSettingsMenu.Play(false);
+			ButtonSettings.normalSprite = "button_settings";
+			flagOpenMenuSettings = false;
 		}
 		if (flagOpenPanel && !flagOpenMenuSettings && !flagOpenAnimationsMenu) {
 			print("HideMenuPanel");
@@ -401,11 +403,15 @@ public class Manager : MonoBehaviour {
 		}
 		if (flagOpenShareMenu) {
 			hideShareDialog.Play(false);
+			buttonShare.normalSprite = "button_share";
+			flagOpenShareMenu = false;
 			setWaiting();
 		}
 		
 		if (flagOpenAnimationsMenu) {
 			hideAnimationsMenu.Play(false);
+			buttonAnimationMenu.normalSprite = "button_other";
+			flagOpenAnimationsMenu = false;
 			setWaiting();
 		}
 	}

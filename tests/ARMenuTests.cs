@@ -32,6 +32,10 @@ public class ARMenuTests
 		Assert.True(Open("SettingsMenu"));
 		App.Do("wait 0.2");
 		Assert.False(Open("SettingsMenu"));
+		// Closed by itself, the menu opens again with one press.
+		Assert.Equal("button_settings", Sprite("ButtonSettings"));
+		App.Do("tap Manager buttonSettingsPressed", "tap Manager showHideMenu");
+		Assert.True(Open("SettingsMenu"));
 	}
 
 	[Fact]
@@ -102,13 +106,14 @@ public class ARMenuTests
 		Assert.True(Open("ScreenshotPanel"));
 		App.Do("wait 5.1");
 		Assert.False(Open("ScreenshotPanel"));
+		Assert.Equal("button_share", Sprite("ButtonShare"));
 
 		// A menu hands its own panel over (an NGUI event with an argument, which a tap cannot carry).
 		App.Get<Manager>("Manager").SetAnimationPanel(App.Get<TweenPosition>("ShareDialog"));
 		App.Do("tap Manager buttonMorePressed");
 		Assert.True(Open("ShareDialog"));
 		App.Do("tap Manager updateShareState");
-		Assert.Equal("button_share", Sprite("ButtonShare"));
+		Assert.Equal("button_close", Sprite("ButtonShare"));
 	}
 
 	[Fact]
