@@ -193,15 +193,14 @@ public class AudioButton : MonoBehaviour
 		// LanguageMissedState empties it, making a click do nothing.
 		switch (DeleteBtn.normalSprite) {
 		case "ReloadButton":
-			DownloadButtonClick();
-			// Re-applies the stored state, which is still the error state here, so the error
-			// sprites replace the loading view just set up.
+			// Re-applies the stored error state first, so the loading view set up next stays.
 			CheckButtonState();
+			DownloadButtonClick();
 			break;
 
 		case "LoadingCanselButton":
-			// Cancel only resets this entry's view; nothing in this method stops the controller's
-			// download.
+			// Cancel stops the controller's download and resets this entry's view.
+			DownloadController._instance.StopAllCoroutines();
 			LanguageMissedState();
 			CheckButtonState();
 			break;

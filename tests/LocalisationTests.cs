@@ -89,7 +89,10 @@ public class LocalisationTests
 		Assert.Equal("ReloadButton", Entry("de").DeleteBtn.normalSprite);
 
 		Pack("de");
-		App.Do("tap LocalisationItem_de DeleteButtonClick", "wait 3");
+		App.Do("tap LocalisationItem_de DeleteButtonClick", "wait 0.2");
+		Assert.True(Entry("de").ProgressBar.activeSelf);
+		Assert.Equal("LoadingCanselButton", Entry("de").DeleteBtn.normalSprite);
+		App.Do("wait 3");
 		Assert.Equal(LanguageCheckerState.LanguageCompleteState, Entry("de").LanguageState);
 		Assert.True(File.Exists(Path.Combine(Folder("de"), Names[0] + ".mp3")));
 	}
@@ -102,6 +105,9 @@ public class LocalisationTests
 		Assert.False(Entry("fr").ProgressBar.activeSelf);
 		Assert.True(Entry("fr").DownloadBtn.gameObject.activeSelf);
 		Assert.Equal("DownloadButton", Entry("fr").DownloadBtn.normalSprite);
+		App.Do("wait 3");
+		Assert.Equal(LanguageCheckerState.LanguageMissedState, Entry("fr").LanguageState);
+		Assert.False(File.Exists(Path.Combine(Folder("fr"), Names[0] + ".mp3")));
 	}
 
 	[Fact]
