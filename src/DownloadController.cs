@@ -110,10 +110,13 @@ public class DownloadController : MonoBehaviour {
 		else
 		{
 			UnityEngine.Debug.Log("levels!"+download.text);
-			// The text is stored before decoding, so later calls skip the built-in list even if
-			// this text fails to decode.
-			PlayerPrefs.SetString("SavedJson",download.text);
 			IDictionary dict = (IDictionary)JSON2.JsonDecode(download.text);
+			// Text that is not a language list is reported as a host error and not stored.
+			if (dict == null || !(dict["langs"] is System.Collections.ArrayList)) {
+				loadingFinishedStateDelegate(DownloadState.LoadingHostError, InstanceID);
+				yield break;
+			}
+			PlayerPrefs.SetString("SavedJson",download.text);
 
 			System.Collections.ArrayList buttonsArray = (System.Collections.ArrayList)dict["langs"];
 			for (int Ind = 0; Ind < buttonsArray.Count; Ind++) {
@@ -212,14 +215,18 @@ public class DownloadController : MonoBehaviour {
 		{
 			UnityEngine.Debug.LogError(zipPath + "is not found!");
 			loadingFinishedStateDelegate(DownloadState.LoadingFilePathError,InstanceID);
+#if UNITY_EDITOR
 			Process.Start(Path.GetDirectoryName(outputFilePath));
+#endif
 			return;
 		}
 		
 		ZipUtil.Unzip (zipPath, outputFilePath);
 		
 		loadingFinishedStateDelegate(DownloadState.LoadingSuccess,InstanceID);
+#if UNITY_EDITOR
 		Process.Start(Path.GetDirectoryName(zipPath));
+#endif
 		// The archive is removed only after extraction, so the folder keeps only the unpacked
 		// clips.
 		if (File.Exists(zipPath))
@@ -239,7 +246,9 @@ public class DownloadController : MonoBehaviour {
 		{
 			UnityEngine.Debug.LogError(zipPath + "is not found!");
 			loadingFinishedStateDelegate(DownloadState.LoadingFilePathError, InstanceID);
+#if UNITY_EDITOR
 			Process.Start(Path.GetDirectoryName(outputFilePath));
+#endif
 			return;
 		}
 		

@@ -77,6 +77,7 @@ public class LocalisationTests
 		Assert.Equal("TrashButton", Entry("fr").DeleteBtn.normalSprite);
 		Assert.False(Entry("fr").ProgressBar.activeSelf);
 		Assert.True(File.Exists(Path.Combine(Folder("fr"), Names[0] + ".mp3")));
+		Assert.False(File.Exists(Path.Combine(Folder("fr"), "zipfiles.zip")));
 	}
 
 	[Fact]
