@@ -251,8 +251,8 @@ public class GameServer : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// A real scene change resets state and cancels pending timers so a StartScene, StartSceneFruits
-	/// or FinishScene queued for the old scene cannot fire in the new one.
+	/// A real scene change resets state and cancels pending timers so a StartScene, StartSceneFruits,
+	/// FinishScene or StartSceneAfterRightAnswer queued for the old scene cannot fire in the new one.
 	/// </summary>
 	public void SetGameScene(GameScene newScene) {
 		if (scene != newScene) {
@@ -260,6 +260,7 @@ public class GameServer : MonoBehaviour {
 			CancelInvoke ("StartScene");
 			CancelInvoke ("StartSceneFruits");
 			CancelInvoke ("FinishScene");
+			CancelInvoke ("StartSceneAfterRightAnswer");
 		}
 		scene = newScene;
 	}

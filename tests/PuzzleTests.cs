@@ -61,6 +61,12 @@ public class PuzzleTests
 
 		App.Do("wait 30");
 		Assert.Equal(GameState.SceneFirstStart, Server.state);
+		// A page shown before the answer's 3 s are out keeps its own run.
+		Question();
+		App.Do("tap Crate_Beets CratePressed", "show turnip1");
+		ARTests.TapSun();
+		ARTests.At(3.2f);
+		Assert.Equal(GameState.SceneStart, Server.state);
 	}
 
 	[Fact]
