@@ -191,6 +191,8 @@ public class AudioClipsManager : MonoBehaviour {
 	System.Collections.IEnumerator LoadFileByName(string fileName)
 	{
 		string loadclip;
+		// Each load has its own request, so a second load cannot take over the first one's.
+		WWW musicFile;
 
 		if (languageStr == "ru" || languageStr == "en")
 		{

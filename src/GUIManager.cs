@@ -103,7 +103,7 @@ public class GUIManager : MonoBehaviour
 		
 		AudioClipsManager._instance.playIntroAudioClip();
 		
-		if(PlayerPrefs.GetString("Language") == null)
+		if(PlayerPrefs.GetString("Language") == string.Empty)
 		{
 			
 			PlayerPrefs.SetString("Language", "ru");
@@ -344,6 +344,7 @@ public class GUIManager : MonoBehaviour
 			case "openedScannerAutoPanel" : 
 			mainMenuPanel.SetActive(true);
 			scannerAutoPanel.SetActive(false);	
+			currentState = "default";
 			break;
 			
 			case "openedCustomScannerPanel" : 
