@@ -22,6 +22,7 @@ public class BabaFifthSceneController : MonoBehaviour {
 				anim.SetBool ("pull", false);
 
 				StartScene=false;
+				CancelInvoke();
 				FinishAll=false;
 
 				this.transform.position = new Vector3 (450.6f, 67.1f, -1432.3f);

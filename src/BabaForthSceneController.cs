@@ -21,6 +21,7 @@ public class BabaForthSceneController : MonoBehaviour
 								anim.SetBool ("pull", false);
 
 			StartScene=false;
+			CancelInvoke();
 
 			this.transform.localEulerAngles = new Vector3(0f,180f,0f);
 			
@@ -29,6 +30,7 @@ public class BabaForthSceneController : MonoBehaviour
 					if (GameServer._instance.state == GameState.SceneStop) {
 			this.transform.localEulerAngles = new Vector3(0f,180f,0f);
 							StartScene=false;
+							CancelInvoke();
 							anim.SetBool ("cry", false);
 							anim.SetBool ("run", false);
 							anim.SetBool ("pull", false);

@@ -19,6 +19,7 @@ public class BabaSecondChikenSceneController : MonoBehaviour
 			anim.SetBool ("hit", false);
 			
 			StartScene=false;
+			CancelInvoke();
 						
 					}
 					if (GameServer._instance.state == GameState.SceneStop) {

@@ -24,6 +24,7 @@ public class BabaSecondSceneController : MonoBehaviour
 							anim.SetBool ("pull", false);
 			StartWalk=false;
 			StartScene=false;
+			CancelInvoke();
 			StartPush=false;
 
 						// Reset snaps her to the start pose, so the run always begins from x -7.7.

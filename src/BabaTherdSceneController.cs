@@ -19,6 +19,7 @@ public class BabaTherdSceneController : MonoBehaviour {
 				anim.SetBool ("pull", false);
 				
 				StartScene=false;
+				CancelInvoke();
 				
 				this.transform.localEulerAngles = new Vector3(0f,180f,0f);
 				

@@ -17,6 +17,7 @@ public class CatFifthSceneController : MonoBehaviour {
 				anim.SetBool ("walk", false);
 				anim.SetBool ("pull", false);
 				StartScene = false;
+				CancelInvoke ();
 				FinishAll = false;
 				transform.position = new Vector3 (125.4f, 70.7f, -1442.1f);
 				transform.localEulerAngles = new Vector3 (0, 180, 0);
@@ -24,6 +25,7 @@ public class CatFifthSceneController : MonoBehaviour {
 			if (GameServer._instance.state == GameState.SceneStop) {
 				transform.localEulerAngles = new Vector3 (0, 180, 0);
 				StartScene = false;
+				CancelInvoke ();
 				anim.SetBool ("walk", false);
 				anim.SetBool ("pull", false);
 

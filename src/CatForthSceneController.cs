@@ -18,6 +18,7 @@ public class CatForthSceneController : MonoBehaviour {
 				anim.SetBool ("pull", false);
 				StartWalk = false;
 				StartScene = false;
+				CancelInvoke ();
 				StartPush = false;
 				// Start pose, reapplied every step while resetting or waiting.
 				transform.position = new Vector3 (-60, 69.3f, -1252.2f);

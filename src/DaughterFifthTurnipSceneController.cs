@@ -21,6 +21,7 @@ public class DaughterFifthTurnipSceneController : MonoBehaviour
                 anim.SetBool("walk", false);
                 anim.SetBool("pull", false);
                 StartScene = false;
+                CancelInvoke();
                 FinishAll = false;
                 transform.position = new Vector3(322.5f, 68.3f, -1432.3f);
                 transform.localEulerAngles = new Vector3(0, 180, 0);

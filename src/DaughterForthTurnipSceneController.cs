@@ -14,6 +14,7 @@ public class DaughterForthTurnipSceneController : MonoBehaviour {
 				anim.SetBool("walk",false);
 				anim.SetBool("pull",false);
 				StartScene = false;
+				CancelInvoke();
 				transform.localEulerAngles = new Vector3(0, 180, 0);
 				
 			}

@@ -18,6 +18,7 @@ public class DaughterSecondTurnipSceneController : MonoBehaviour {
                  anim.SetBool("pull",false);
                 StartWalk = false;
                 StartScene = false;
+                CancelInvoke();
                 StartPush = false;
                  // While the state stays Reset or None, she is put back at the start pose every
                  // step.
@@ -58,9 +59,10 @@ public class DaughterSecondTurnipSceneController : MonoBehaviour {
              }
 	 	
          }else{			
-			// Leaving the scene cancels the pending walk and pull timers.
+			// Leaving the scene cancels the pending walk, pull and release timers.
 			CancelInvoke("StartWalkAction");
 			CancelInvoke("StartPushAction");
+			CancelInvoke("StoptPushAction");
 		}
 		
 

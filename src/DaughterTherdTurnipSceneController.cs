@@ -13,6 +13,7 @@ public class DaughterTherdTurnipSceneController : MonoBehaviour {
                 anim.SetBool("walk",false);
                 anim.SetBool("pull",false);
                 StartScene = false;
+                CancelInvoke();
 				transform.localEulerAngles = new Vector3(0, 180, 0);
 				
 			}

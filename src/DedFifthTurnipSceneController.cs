@@ -16,6 +16,7 @@ public class DedFifthTurnipSceneController : MonoBehaviour {
 				anim.SetBool ("walk", false);
 				anim.SetBool ("pull", false);
 				StartScene = false;
+				CancelInvoke ();
 				FinishAll = false;
 				transform.position = new Vector3 (603.8f, 68.9f, -1432.3f);
 				transform.localEulerAngles = new Vector3 (0, 180, 0);

@@ -21,6 +21,7 @@ public class DedForthChikenSceneController : MonoBehaviour
 								anim.SetBool ("pull", false);
 			
 			StartScene=false;
+			CancelInvoke();
 			StopCheker=false;	
 			this.transform.localEulerAngles = new Vector3(0f,180f,0f);
 						

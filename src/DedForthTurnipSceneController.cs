@@ -22,6 +22,7 @@ public class DedForthTurnipSceneController : MonoBehaviour
 								anim.SetBool ("pull", false);
 			
 			StartScene=false;
+			CancelInvoke();
 			StopCheker=false;	
 			this.transform.localEulerAngles = new Vector3(0f,180f,0f);
 						

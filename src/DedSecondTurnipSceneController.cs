@@ -18,6 +18,7 @@ public class DedSecondTurnipSceneController : MonoBehaviour
 								anim.SetBool ("pull", false);
 			
 			StartScene=false;
+			CancelInvoke();
 			StopCheker=false;	
 			this.transform.localEulerAngles = new Vector3(0f,180f,0f);
 						

@@ -21,6 +21,7 @@ public class DogFifthSceneController : MonoBehaviour
                 anim.SetBool("walk", false);
                 anim.SetBool("pull", false);
                 StartScene = false;
+                CancelInvoke();
                 FinishAll = false;
                 transform.position = new Vector3(223.0f, 65.3f, -1432.3f);
                 transform.localEulerAngles = new Vector3(0, 180, 0);

@@ -19,6 +19,7 @@ public class DogForthSceneController : MonoBehaviour
                 anim.SetBool("walk", false);
                 anim.SetBool("pull", false);
                 StartScene = false;
+                CancelInvoke();
                 transform.localEulerAngles = new Vector3(0, 180, 0);
 
             }

@@ -28,6 +28,7 @@ public class DogTherdSceneController : MonoBehaviour
                 anim.SetBool("pull", false);
                 StartWalk = false;
                 StartScene = false;
+                CancelInvoke();
                 StartPush = false;
                 transform.position = new Vector3(-7.7f, 79.3f, -1252.2f);
                 transform.localEulerAngles = new Vector3(0, 180, 0);

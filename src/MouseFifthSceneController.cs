@@ -19,6 +19,7 @@ public class MouseFifthSceneController : MonoBehaviour {
                 anim.SetBool("pull",false);
                 StartWalk = false;
                 StartScene = false;
+                CancelInvoke();
                 StartPush = false;
 				FinishAll = false;
 				transform.position = new Vector3(-120 , 69.3f , -1240.2f);

@@ -21,6 +21,7 @@ public class MouseTherdChikenSceneController : MonoBehaviour {
                 anim.SetBool("pull",false);
                 StartWalk = false;
                 StartScene = false;
+                CancelInvoke();
                 StartPush = false;
 				FinishAll = false;
 				// A reset brings back the whole, upright egg and hides the broken one.
@@ -33,6 +34,7 @@ public class MouseTherdChikenSceneController : MonoBehaviour {
 
             if (GameServer._instance.state == GameState.SceneStop) {
               transform.localEulerAngles = new Vector3(0, 180, 0);
+                CancelInvoke();
                 anim.SetBool("walk",false);
                 anim.SetBool("pull",false);
             }

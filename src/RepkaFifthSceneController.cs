@@ -16,6 +16,7 @@ public class RepkaFifthSceneController : MonoBehaviour
             if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.None)
             {
                 StartScene = false;
+                CancelInvoke();
                 FinishAll = false;
                 transform.position = new Vector3(785.7f, 86.6f, -1460.4f);
 

@@ -107,6 +107,30 @@ public class ARTests
 	}
 
 	[Fact]
+	public void StoryPageStartedAgainAfterItsStopRunsWithoutTheOldRunsTimers()
+	{
+		OpenBook();
+		App.Do("show turnip4");
+		TapSun();
+		At(12f);
+		Assert.Equal(GameState.SceneStop, Server.state);
+		TapSun();
+		// The first run's release, 16 s after its start, would end this pull early.
+		At(5f);
+		Assert.True(App.Get<Animator>("Baba_turnip4").GetBool("pull"));
+
+		App.Do("show turnip2");
+		TapSun();
+		At(13f);
+		Assert.Equal(GameState.SceneStop, Server.state);
+		TapSun();
+		// The first run's second pull, 15 s after its start, would start these pulls a second early.
+		At(3.1f);
+		Assert.False(App.Get<Animator>("Ded_turnip2").GetBool("pull"));
+		Assert.False(App.Get<Animator>("Baba_turnip2").GetBool("pull"));
+	}
+
+	[Fact]
 	public void FoundPageSelectsItsSceneStopsTheOldOneAndLostPageClearsTracking()
 	{
 		OpenBook();

@@ -200,6 +200,8 @@ namespace UnityEngine
 
 		public void CancelInvoke(string methodName) { Player.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
 
+		public void CancelInvoke() { Player.invokes.RemoveAll(i => i.target == this); }
+
 		public Coroutine StartCoroutine(IEnumerator routine) { return Player.StartCoroutine(this, routine); }
 
 		public void StopAllCoroutines() { Player.routines.RemoveAll(r => r.owner == this); }
