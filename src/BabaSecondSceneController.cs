@@ -36,7 +36,7 @@ public class BabaSecondSceneController : MonoBehaviour
 					if (GameServer._instance.state == GameState.SceneStop) {
 			this.transform.localEulerAngles = new Vector3(0f,180f,0f);
 
-			anim.SetBool ("walk", false);
+			anim.SetBool ("run", false);
 			anim.SetBool ("pull", false);
 	
 

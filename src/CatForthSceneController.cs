@@ -15,6 +15,7 @@ public class CatForthSceneController : MonoBehaviour {
 			float speed = Time.deltaTime*this.speed;
 			if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state ==GameState.SceneFirstStart) {
 				anim.SetBool ("walk", false);
+				anim.SetBool ("run", false);
 				anim.SetBool ("pull", false);
 				StartWalk = false;
 				StartScene = false;
@@ -27,6 +28,7 @@ public class CatForthSceneController : MonoBehaviour {
 			if (GameServer._instance.state == GameState.SceneStop) {
 				transform.localEulerAngles = new Vector3 (0, 180, 0);
 				anim.SetBool ("walk", false);
+				anim.SetBool ("run", false);
 				anim.SetBool ("pull", false);
 
 
@@ -72,6 +74,7 @@ public class CatForthSceneController : MonoBehaviour {
 	void StartPushAction() {
 		StartPush =true;
 		anim.SetBool ("walk", false);
+		anim.SetBool ("run", false);
 		anim.SetBool ("pull", true);
 		transform.localEulerAngles = new Vector3 (0, 180, 0);
 	}

@@ -118,6 +118,7 @@ public class ARTests
 		// The first run's release, 16 s after its start, would end this pull early.
 		At(5f);
 		Assert.True(App.Get<Animator>("Baba_turnip4").GetBool("pull"));
+		Assert.False(App.Get<Animator>("Cat_turnip4").GetBool("run"));
 
 		App.Do("show turnip2");
 		TapSun();
