@@ -43,11 +43,10 @@ public class DedFifthTurnipSceneController : MonoBehaviour {
 				transform.position = new Vector3 (transform.position.x-speed, transform.position.y, transform.position.z);
 				}
 			// Ends the scene when the narration finishes after the pull: it stops state and plays
-			// the win sound once, since FinishAll is cleared.
-			if (!AudioClipsManager._instance.checkIfAudioPlayerBusy () &&  FinishAll ) {
+			// the win sound once, since it acts only in SceneStart; FinishAll stays set for the slide.
+			if (GameServer._instance.state == GameState.SceneStart && !AudioClipsManager._instance.checkIfAudioPlayerBusy () &&  FinishAll ) {
 				GameServer._instance.state = GameState.SceneStop;
 				GameServer._instance.playWinSound ();
-				FinishAll = false;
 			}
 		} else {
 			CancelInvoke ("StoptPushAction");

@@ -132,6 +132,19 @@ public class ARTests
 	}
 
 	[Fact]
+	public void FifthTurnipPageEndsWithTheWinSoundAndTheGrandfatherSlidesOff()
+	{
+		OpenBook();
+		App.Do("show turnip5");
+		TapSun();
+		At(17f);
+		Assert.Equal(GameState.SceneStop, Server.state);
+		Assert.Equal("WinClip", App.Playing("AudioPuzzle"));
+		At(19f);
+		Assert.InRange(App.Obj("Ded_turnip5").transform.position.x, 418f, 421f);
+	}
+
+	[Fact]
 	public void FoundPageSelectsItsSceneStopsTheOldOneAndLostPageClearsTracking()
 	{
 		OpenBook();
