@@ -17,7 +17,6 @@ public class AudioClipsManager : MonoBehaviour {
 	public AudioClip DedCryAudioClip;
 	public AudioClip IntroAudioClip;
 
-	private WWW musicFile;
 	public static AudioClipsManager _instance = null;
 	
 	/// <summary>
