@@ -16,7 +16,7 @@ public class BabaFifthSceneController : MonoBehaviour {
 		if (GameServer._instance.scene==GameScene.SceneFifthTurnip) {
 			// The speed is a fixed 130 units per second: a 0.02 s step moves 2.6 units.
 			float step = Time.deltaTime *130f;
-			if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.zero) {
+			if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
 				anim.SetBool ("cry", false);
 				anim.SetBool ("run", false);
 				anim.SetBool ("pull", false);

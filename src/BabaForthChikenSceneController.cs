@@ -12,7 +12,7 @@ public class BabaForthChikenSceneController : MonoBehaviour {
 		{
 			if (GameServer._instance.scene==GameScene.SceneForthChiken) {
 				// Reset leaves walk untouched. Only the stop branch clears it.
-				if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.zero) {
+				if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
 					anim.SetBool ("cry", false);
 					anim.SetBool ("pull", false);
 

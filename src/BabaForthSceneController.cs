@@ -15,7 +15,7 @@ public class BabaForthSceneController : MonoBehaviour
 	void  Update ()
 	{
 		if (GameServer._instance.scene==GameScene.SceneForthTurnip) {
-					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.zero) {
+					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
 						anim.SetBool ("cry", false);
 							anim.SetBool ("run", false);
 								anim.SetBool ("pull", false);

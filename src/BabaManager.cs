@@ -6,7 +6,8 @@ public class BabaManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// The sound plays only in SceneStart, SceneStop or zero, so a tap during reset does nothing.
+	/// The sound plays only in SceneStart, SceneStop or SceneFirstStart, so a tap during reset does
+	/// nothing.
 	/// </summary>
 	public void BabaPressed(){
 
@@ -15,7 +16,7 @@ public class BabaManager : MonoBehaviour {
 		Debug.Log ("BabaPressed");
 		
 		
-		if (GameServer._instance.state == GameState.SceneStart || GameServer._instance.state == GameState.SceneStop || GameServer._instance.state == GameState.zero) {
+		if (GameServer._instance.state == GameState.SceneStart || GameServer._instance.state == GameState.SceneStop || GameServer._instance.state == GameState.SceneFirstStart) {
 			
 			Debug.Log ("BabaPressed+++---+++");
 			

@@ -9,8 +9,9 @@ public class BabaPuzzleSceneController : MonoBehaviour
 	// Update is called once per frame
 	void  Update ()
 	{
-		// Clears run every frame in the puzzle scene, or while no scene is chosen.
-		if (GameServer._instance.scene==GameScene.ScenePuzzle || GameServer._instance.scene==GameScene.zero) {
+		// Clears run every frame in the puzzle scene and in the demo, the scene before any page is
+		// found.
+		if (GameServer._instance.scene==GameScene.ScenePuzzle || GameServer._instance.scene==GameScene.SceneDemo) {
 						anim.SetBool ("run", false);
 				}
 	}

@@ -18,7 +18,7 @@ public class BabaSecondSceneController : MonoBehaviour
 	{
 		if (GameServer._instance.scene==GameScene.SceneSecondTurnip) {
 					float step = Time.deltaTime * speed;
-					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.zero) {
+					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
 							anim.SetBool ("cry", false);
 							anim.SetBool ("run", false);
 							anim.SetBool ("pull", false);

@@ -20,7 +20,7 @@ public class ChikenFirstSceneController : MonoBehaviour
 
             // Reset restores the start pose, hides the egg and clears both flags so the next start
             // replays the whole sequence.
-            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.None)
+            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart)
             {
                 anim.SetBool("egg", false);
                 anim.SetBool("walk", false);

@@ -8,7 +8,7 @@ public class ChikenManager : MonoBehaviour
 
         Debug.Log("ChikenPressed");
         // Only started, stopped or idle states accept the tap; a reset ignores it.
-        if (GameServer._instance.state == GameState.SceneStart || GameServer._instance.state == GameState.SceneStop || GameServer._instance.state == GameState.None)
+        if (GameServer._instance.state == GameState.SceneStart || GameServer._instance.state == GameState.SceneStop || GameServer._instance.state == GameState.SceneFirstStart)
         {
             Debug.Log("Chiken Pressed+++---+++");
             GameServer._instance.PlayChiken();

@@ -13,7 +13,7 @@ public class CrateManager : MonoBehaviour
         Debug.Log("Pressed" + cratetype);
         // Taps are only forwarded while a scene is started, stopped or idle; during a reset they
         // are ignored.
-        if (GameServer._instance.state == GameState.SceneStart || GameServer._instance.state == GameState.SceneStop || GameServer._instance.state == GameState.None)
+        if (GameServer._instance.state == GameState.SceneStart || GameServer._instance.state == GameState.SceneStop || GameServer._instance.state == GameState.SceneFirstStart)
         {
             Debug.Log("Pressed" + cratetype);
             GameServer._instance.CheckCrateType(cratetype);

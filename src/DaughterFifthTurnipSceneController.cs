@@ -16,7 +16,7 @@ public class DaughterFifthTurnipSceneController : MonoBehaviour
             // Steps move 130 units per second of frame time.
             float tt = Time.deltaTime * 130.0f;
 
-            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.None)
+            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart)
             {
                 anim.SetBool("walk", false);
                 anim.SetBool("pull", false);

@@ -9,7 +9,7 @@ public class DaughterForthTurnipSceneController : MonoBehaviour {
 	private bool StartScene = false;
 	private void Update() {
         if (GameServer._instance.scene == GameScene.SceneForthTurnip) {
-            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.None) {
+            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
 				
 				anim.SetBool("walk",false);
 				anim.SetBool("pull",false);
@@ -27,7 +27,7 @@ public class DaughterForthTurnipSceneController : MonoBehaviour {
             }
 
 
-            // StartScene makes this branch schedule the timers once per start. Reset, None and
+            // StartScene makes this branch schedule the timers once per start. Reset, first start and
             // SceneStop clear it, so the next SceneStart schedules them again.
             if (GameServer._instance.state == GameState.SceneStart && StartScene == false) {
 				StartScene = true;

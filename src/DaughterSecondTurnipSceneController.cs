@@ -13,14 +13,14 @@ public class DaughterSecondTurnipSceneController : MonoBehaviour {
              // In FixedUpdate, Time.deltaTime is the fixed step. With speed 5 and a 0.02 s step
              // she moves 0.1 units per step.
              float move = Time.deltaTime * speed;
-             if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.None) {
+             if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
                  anim.SetBool("walk",false);
                  anim.SetBool("pull",false);
                 StartWalk = false;
                 StartScene = false;
                 CancelInvoke();
                 StartPush = false;
-                 // While the state stays Reset or None, she is put back at the start pose every
+                 // While the state stays Reset or SceneFirstStart, she is put back at the start pose every
                  // step.
                  transform.position = new Vector3(287.1f , 79.3f , -1268.2f);
                  transform.localEulerAngles = new Vector3(0, 180, 0);

@@ -9,7 +9,7 @@ public class DaughterTherdTurnipSceneController : MonoBehaviour {
 	private bool StartScene = false;
 	private void Update() {
         if (GameServer._instance.scene == GameScene.SceneTherdTurnip) {
-            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.None) {
+            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
                 anim.SetBool("walk",false);
                 anim.SetBool("pull",false);
                 StartScene = false;
@@ -25,7 +25,7 @@ public class DaughterTherdTurnipSceneController : MonoBehaviour {
 				anim.SetBool("pull",false);
             }
             
-            // StartScene makes this branch schedule the timers once per start. Reset, None and
+            // StartScene makes this branch schedule the timers once per start. Reset, first start and
             // SceneStop clear it for the next start.
             if (GameServer._instance.state == GameState.SceneStart && StartScene == false) {					
 					StartScene = true;

@@ -21,7 +21,7 @@ public class DedFirstTurnipSceneController : MonoBehaviour
 					// This is the distance for one physics step: at speed 5 and a 0.02 s step it
 					// is 0.1 units.
 					float step = Time.deltaTime * speed;
-					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.zero) {
+					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
 							anim.SetBool ("cry", false);
 							anim.SetBool ("walk", false);
 							anim.SetBool ("pull", false);

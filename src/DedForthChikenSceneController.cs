@@ -15,7 +15,7 @@ public class DedForthChikenSceneController : MonoBehaviour
 	void  Update ()
 	{
 		if (GameServer._instance.scene==GameScene.SceneForthChiken) {
-					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.zero) {
+					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
 							anim.SetBool ("cry", false);
 								anim.SetBool ("walk", false);
 								anim.SetBool ("pull", false);

@@ -16,7 +16,7 @@ public class DedForthTurnipSceneController : MonoBehaviour
 	void  Update ()
 	{
 		if (GameServer._instance.scene==GameScene.SceneForthTurnip) {
-					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.zero) {
+					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
 							anim.SetBool ("cry", false);
 								anim.SetBool ("walk", false);
 								anim.SetBool ("pull", false);

@@ -5,8 +5,8 @@ public class DedManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// This is the tap handler. The sound plays only in SceneStart, SceneStop or zero, so a tap
-	/// during reset does nothing.
+	/// This is the tap handler. The sound plays only in SceneStart, SceneStop or SceneFirstStart, so
+	/// a tap during reset does nothing.
 	/// </summary>
 	public void DedPressed(){
 		
@@ -15,7 +15,7 @@ public class DedManager : MonoBehaviour {
 		Debug.Log ("DedPressed");
 		
 		
-		if (GameServer._instance.state == GameState.SceneStart || GameServer._instance.state == GameState.SceneStop || GameServer._instance.state == GameState.zero) {
+		if (GameServer._instance.state == GameState.SceneStart || GameServer._instance.state == GameState.SceneStop || GameServer._instance.state == GameState.SceneFirstStart) {
 			
 			Debug.Log ("DedPressed+++---+++");
 			

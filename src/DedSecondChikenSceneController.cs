@@ -12,7 +12,7 @@ public class DedSecondChikenSceneController : MonoBehaviour {
 	{
 		if (GameServer._instance.scene==GameScene.SceneSecondChiken) {
 					
-					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.zero) {
+					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
 							anim.SetBool ("cry", false);
 							anim.SetBool ("walk", false);
 							anim.SetBool ("pull", false);

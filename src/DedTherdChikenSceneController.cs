@@ -13,7 +13,7 @@ public class DedTherdChikenSceneController : MonoBehaviour
 	void  Update ()
 	{
 		if (GameServer._instance.scene==GameScene.SceneTherdChiken) {
-					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.zero) {
+					if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
 							anim.SetBool ("cry", false);
 							anim.SetBool ("walk", false);
 							anim.SetBool ("pull", false);

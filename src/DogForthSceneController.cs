@@ -14,7 +14,7 @@ public class DogForthSceneController : MonoBehaviour
         {
 
             // No position is kept here; a reset only restores facing and animation flags.
-            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.None)
+            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart)
             {
                 anim.SetBool("walk", false);
                 anim.SetBool("pull", false);

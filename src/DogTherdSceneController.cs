@@ -22,7 +22,7 @@ public class DogTherdSceneController : MonoBehaviour
 
             float tt = Time.deltaTime * speed;
 
-            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.None)
+            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart)
             {
                 anim.SetBool("walk", false);
                 anim.SetBool("pull", false);

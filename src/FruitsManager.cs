@@ -9,7 +9,7 @@ public class FruitsManager : MonoBehaviour
     {
         Debug.Log("Pressed" + fruittype);
         // As with crates, a tap in any state other than started, stopped or idle is dropped.
-        if (GameServer._instance.state == GameState.SceneStart || GameServer._instance.state == GameState.SceneStop || GameServer._instance.state == GameState.None)
+        if (GameServer._instance.state == GameState.SceneStart || GameServer._instance.state == GameState.SceneStop || GameServer._instance.state == GameState.SceneFirstStart)
         {
             Debug.Log("Pressed" + fruittype);
             GameServer._instance.CheckFruitsType(fruittype);

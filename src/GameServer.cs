@@ -18,9 +18,7 @@ public enum GameScene
 	SceneSecondChiken,
 	SceneTherdChiken,
 	SceneForthChiken,
-	ScenePuzzleFruits,
-	// The default value, while no page has chosen a scene.
-	zero = 0
+	ScenePuzzleFruits
 }
 
 /// <summary>
@@ -33,10 +31,7 @@ public enum GameState
 	SceneReset,
 	SceneStart,
 	SceneStop,
-	SceneClick,
-	// The default value, the idle state before anything is chosen.
-	None = 0,
-	zero = 0
+	SceneClick
 }
 
 /// <summary>

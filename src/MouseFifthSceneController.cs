@@ -14,7 +14,7 @@ public class MouseFifthSceneController : MonoBehaviour {
         if (GameServer._instance.scene == GameScene.SceneFifthTurnip) {
            // The rate is fixed at 130 units per second, for example 2.6 units per 0.02 s step.
            float move = Time.deltaTime * 130;
-            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.None) {
+            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
                 anim.SetBool("walk",false);
                 anim.SetBool("pull",false);
                 StartWalk = false;

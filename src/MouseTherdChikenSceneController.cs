@@ -16,7 +16,7 @@ public class MouseTherdChikenSceneController : MonoBehaviour {
 	 
         if (GameServer._instance.scene == GameScene.SceneTherdChiken) {
            float move = Time.deltaTime * speed;
-            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.None) {
+            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart) {
                 anim.SetBool("walk",false);
                 anim.SetBool("pull",false);
                 StartWalk = false;

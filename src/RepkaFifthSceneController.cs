@@ -13,7 +13,7 @@ public class RepkaFifthSceneController : MonoBehaviour
             // per step that is 2.6 units.
             float tt = Time.deltaTime * 130.0f;
 
-            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.None)
+            if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart)
             {
                 StartScene = false;
                 CancelInvoke();
