@@ -10,7 +10,7 @@ public class CatFifthSceneController : MonoBehaviour {
 		if (GameServer._instance.scene == GameScene.SceneFifthTurnip) {
 
 			// Speed scales with frame time at 130 units per second.
-			float speed = Time.deltaTime*130;
+			float step = Time.deltaTime*130;
 			// Reset and first start put the cat back at its start pose every physics step until
 			// the scene starts.
 			if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state ==GameState.SceneFirstStart) {
@@ -49,7 +49,7 @@ public class CatFifthSceneController : MonoBehaviour {
 			}
 			// After the pull ends the cat slides left until x reaches -60.6.
 			if (transform.position.x>-60.6f && FinishAll ) {
-				transform.position = new Vector3 (transform.position.x-speed, transform.position.y, transform.position.z);
+				transform.position = new Vector3 (transform.position.x-step, transform.position.y, transform.position.z);
 			}
 		} else {
 

@@ -11,8 +11,8 @@ public class CatForthSceneController : MonoBehaviour {
 	void FixedUpdate () {
 		if (GameServer._instance.scene == GameScene.SceneForthTurnip) {
 
-			// The local speed is per step and shadows the per-second field.
-			float speed = Time.deltaTime*this.speed;
+			// The distance for one step, from the per-second speed.
+			float step = Time.deltaTime*speed;
 			if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state ==GameState.SceneFirstStart) {
 				anim.SetBool ("walk", false);
 				anim.SetBool ("run", false);
@@ -48,10 +48,10 @@ public class CatForthSceneController : MonoBehaviour {
 					anim.SetBool ("run", true);
 					transform.localEulerAngles = new Vector3 (0, 90, 0);
 
-					transform.position = new Vector3 (transform.position.x + speed, transform.position.y, transform.position.z);
+					transform.position = new Vector3 (transform.position.x + step, transform.position.y, transform.position.z);
 				}
 				if (transform.position.z>-1445  && StartScene && StartWalk && !StartPush) {
-					transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z-speed);
+					transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z-step);
 				}
 			}
 		} else {

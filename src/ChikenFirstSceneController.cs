@@ -16,7 +16,7 @@ public class ChikenFirstSceneController : MonoBehaviour
         {
 
             // Walking speed is 130 units per second of frame time.
-            float tt = Time.deltaTime * 130.0f;
+            float step = Time.deltaTime * 130.0f;
 
             // Reset restores the start pose, hides the egg and clears both flags so the next start
             // replays the whole sequence.
@@ -58,7 +58,7 @@ public class ChikenFirstSceneController : MonoBehaviour
                 {
                     if (transform.position.z > -1200.0f)
                     {
-                        transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - tt);
+                        transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - step);
                         anim.SetBool("walk", true);
                     }
                     else

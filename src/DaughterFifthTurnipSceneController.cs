@@ -14,7 +14,7 @@ public class DaughterFifthTurnipSceneController : MonoBehaviour
         {
 
             // Steps move 130 units per second of frame time.
-            float tt = Time.deltaTime * 130.0f;
+            float step = Time.deltaTime * 130.0f;
 
             if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart)
             {
@@ -51,7 +51,7 @@ public class DaughterFifthTurnipSceneController : MonoBehaviour
             // until x 122.5, 200 units left of her start at 322.5.
             if ((transform.position.x > 122.5f) && FinishAll == true)
             {
-                transform.position = new Vector3(transform.position.x - tt, transform.position.y, transform.position.z);
+                transform.position = new Vector3(transform.position.x - step, transform.position.y, transform.position.z);
 
 
             }

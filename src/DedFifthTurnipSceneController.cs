@@ -10,7 +10,7 @@ public class DedFifthTurnipSceneController : MonoBehaviour {
 		if (GameServer._instance.scene == GameScene.SceneFifthTurnip) {
 
 			// Moves at 130 units per second of frame time.
-			float speed = Time.deltaTime*130;
+			float step = Time.deltaTime*130;
 			if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state ==GameState.SceneFirstStart) {
 				anim.SetBool ("cry", false);
 				anim.SetBool ("walk", false);
@@ -40,7 +40,7 @@ public class DedFifthTurnipSceneController : MonoBehaviour {
 			}
 			// Once the pull ends, slides left until x reaches 420.8.
 			if (transform.position.x>420.8f && FinishAll ) {
-				transform.position = new Vector3 (transform.position.x-speed, transform.position.y, transform.position.z);
+				transform.position = new Vector3 (transform.position.x-step, transform.position.y, transform.position.z);
 				}
 			// Ends the scene when the narration finishes after the pull: it stops state and plays
 			// the win sound once, since it acts only in SceneStart; FinishAll stays set for the slide.

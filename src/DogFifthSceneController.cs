@@ -14,7 +14,7 @@ public class DogFifthSceneController : MonoBehaviour
         {
 
             // Steps move 130 units per second of frame time.
-            float tt = Time.deltaTime * 130.0f;
+            float step = Time.deltaTime * 130.0f;
 
             if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart)
             {
@@ -39,7 +39,7 @@ public class DogFifthSceneController : MonoBehaviour
             // stop until x 23, 200 units left of its start at 223.
             if ((transform.position.x > 23.0f) && FinishAll == true)
             {
-                transform.position = new Vector3(transform.position.x - tt, transform.position.y, transform.position.z);
+                transform.position = new Vector3(transform.position.x - step, transform.position.y, transform.position.z);
 
 
             }

@@ -20,7 +20,7 @@ public class DogTherdSceneController : MonoBehaviour
         if (GameServer._instance.scene == GameScene.SceneTherdTurnip)
         {
 
-            float tt = Time.deltaTime * speed;
+            float step = Time.deltaTime * speed;
 
             if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart)
             {
@@ -63,7 +63,7 @@ public class DogTherdSceneController : MonoBehaviour
                     
                     anim.SetBool("run", true);
                     transform.localEulerAngles = new Vector3(0, 90, 0);
-                    transform.position = new Vector3(transform.position.x + tt, transform.position.y, transform.position.z);
+                    transform.position = new Vector3(transform.position.x + step, transform.position.y, transform.position.z);
                 }
 
                
@@ -71,7 +71,7 @@ public class DogTherdSceneController : MonoBehaviour
 
                 if (transform.position.z > -1450.0f && StartScene && StartWalk && StartPush == false)
                 {
-                    transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - tt);
+                    transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - step);
 
 
                 }

@@ -11,7 +11,7 @@ public class RepkaFifthSceneController : MonoBehaviour
         {
             // Steps are scaled by frame time, so the turnip moves 130 units per second; at 0.02 s
             // per step that is 2.6 units.
-            float tt = Time.deltaTime * 130.0f;
+            float step = Time.deltaTime * 130.0f;
 
             if (GameServer._instance.state == GameState.SceneReset || GameServer._instance.state == GameState.SceneFirstStart)
             {
@@ -38,11 +38,11 @@ public class RepkaFifthSceneController : MonoBehaviour
             // axis stopping on its own.
             if ((transform.position.x > 700.7f) && FinishAll == true)
             {
-                transform.position = new Vector3(transform.position.x - tt, transform.position.y, transform.position.z);
+                transform.position = new Vector3(transform.position.x - step, transform.position.y, transform.position.z);
             }
             if ((transform.position.y < 220.0f) && FinishAll == true)
             {
-                transform.position = new Vector3(transform.position.x, transform.position.y + tt, transform.position.z);
+                transform.position = new Vector3(transform.position.x, transform.position.y + step, transform.position.z);
             }
 
 
