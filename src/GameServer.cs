@@ -518,11 +518,11 @@ public class GameServer : MonoBehaviour {
 	/// The player's pick is compared with the answer at the current puzzleIndex; either way the
 	/// timeout is cancelled and state returns to SceneFirstStart after 3 s.
 	/// </summary>
-	public void CheckCrateType(CrateType pers) {
-		Debug.Log("check person "+pers);
+	public void CheckCrateType(CrateType crate) {
+		Debug.Log("check person "+crate);
 		Debug.Log("check with "+arrayOfCratesAnswers[puzzleIndex]);
 
-		if (pers == arrayOfCratesAnswers [puzzleIndex]) {
+		if (crate == arrayOfCratesAnswers [puzzleIndex]) {
 			// Yields 2 or 3; a repeat is replaced by Range(0,1), always 0, so the same praise
 			// never plays twice running.
 			int index = (int)UnityEngine.Random.Range (2f, 4f);
@@ -532,13 +532,12 @@ public class GameServer : MonoBehaviour {
 				answerWinIndex = index;
 			}
 
-			int i = puzzleIndex;
-			Debug.Log ("answer " + pers + "int " + i);
+			Debug.Log ("answer " + crate + "int " + puzzleIndex);
 			AudioClipsManager._instance.getAudioClipByName (RightAnswer [answerWinIndex]);
 			audioPuzzle.clip =WinClip;
 			audioPuzzle.Play ();
 			// Rays are offset from the chosen crate's position by +100 on x and -100 on z.
-			rays.transform.position = new Vector3 (arrayCrateTransform [i].position.x+100, arrayCrateTransform [i].transform.position.y, arrayCrateTransform [i].position.z-100);
+			rays.transform.position = new Vector3 (arrayCrateTransform [puzzleIndex].position.x+100, arrayCrateTransform [puzzleIndex].position.y, arrayCrateTransform [puzzleIndex].position.z-100);
 			rays.SetActive(true);
 		} else {
 			int index = (int)UnityEngine.Random.Range (0f, 3f);
@@ -551,11 +550,11 @@ public class GameServer : MonoBehaviour {
 		Invoke("StartSceneAfterRightAnswer", 3);
 	}
 
-	public void CheckFruitsType(FruitsType pers) {
-		Debug.Log("check person "+pers);
+	public void CheckFruitsType(FruitsType fruit) {
+		Debug.Log("check person "+fruit);
 		Debug.Log("check with "+arrayOfFruitsAnswers[puzzleIndex]);
 
-		if (pers == arrayOfFruitsAnswers [puzzleIndex]) {
+		if (fruit == arrayOfFruitsAnswers [puzzleIndex]) {
 			int index = (int)UnityEngine.Random.Range (2f, 4f);
 			if (answerWinIndex == index) {
 				answerWinIndex = (int)UnityEngine.Random.Range (0f, 1f);
@@ -563,13 +562,12 @@ public class GameServer : MonoBehaviour {
 				answerWinIndex = index;
 			}
 
-			int i = puzzleIndex;
-			Debug.Log ("answer " + pers + "int " + i);
+			Debug.Log ("answer " + fruit + "int " + puzzleIndex);
 			AudioClipsManager._instance.getAudioClipByName (RightAnswer [answerWinIndex]);
 			audioPuzzle.clip =WinClip;
 			audioPuzzle.Play ();
 			// The fruit rays use only the x offset, with no z shift.
-			raysFruits.transform.position = new Vector3 (arrayFruitsTransform [i].position.x+100, arrayFruitsTransform [i].transform.position.y, arrayFruitsTransform [i].position.z);
+			raysFruits.transform.position = new Vector3 (arrayFruitsTransform [puzzleIndex].position.x+100, arrayFruitsTransform [puzzleIndex].position.y, arrayFruitsTransform [puzzleIndex].position.z);
 			raysFruits.SetActive(true);
 		} else {
 			int index = (int)UnityEngine.Random.Range (0f, 3f);
