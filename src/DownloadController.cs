@@ -196,11 +196,10 @@ public class DownloadController : MonoBehaviour {
 		else
 		{
 			//Saving zip archive
-			string fullPath = (outputFilePath + zipName) ;
 			UnityEngine.Debug.Log("outputFilePath = "+outputFilePath);
 			// The archive is written into the language folder and then extracted into that same
 			// folder.
-			File.WriteAllBytes(fullPath, download.bytes);
+			File.WriteAllBytes(zipPath, download.bytes);
 
 			//Unziping zip archive
 			Unzip();
@@ -302,20 +301,20 @@ public class DownloadController : MonoBehaviour {
 			if ((languageID != "ru") && (languageID != "en")){
 				langAddedPath = languageID;
 				var dir = new DirectoryInfo(outputFilePath);
-				var fileInf = Directory.GetFiles(outputFilePath, "*.mp3");;
+				var mp3Files = Directory.GetFiles(outputFilePath, "*.mp3");
 
 
-				foreach(string var in AudioClipsManager._instance.AudioClipsArray)
+				foreach(string clipName in AudioClipsManager._instance.AudioClipsArray)
 				{
-					string fileNameIn = outputFilePath + var + ".mp3";
+					string fileNameIn = outputFilePath + clipName + ".mp3";
 					bool isContains = false;
 
 
-					foreach (string tt in fileInf)
+					foreach (string filePath in mp3Files)
 					{
 						// The full path strings must match exactly, so a difference in case or
 						// separator counts as missing.
-						if (fileNameIn == tt.ToString()) {
+						if (fileNameIn == filePath) {
 							isContains = true;
 						}
 
@@ -333,8 +332,6 @@ public class DownloadController : MonoBehaviour {
 					}
 
 				}
-
-				string tt1 = PlayerPrefs.GetString("Language");
 
 				if (PlayerPrefs.GetString("Language") == languageID) {
 					return LanguageCheckerState.LanguageInstalledState;
