@@ -40,8 +40,6 @@ public class GUIManager : MonoBehaviour
 	public AudioSource audio;
 	
 	public int indexSound;
-	private static Dictionary<string, int> wl;
-    private static Dictionary<string, int> wm;
 	
 	
 	private static void onDragFinished()

@@ -10,8 +10,6 @@ public class ScannerManager : MonoBehaviour
 	int id = 6;
 	private string dataStr;
 	private const string url = "http://admin.vendor.example/api/activate";
-	static Dictionary<string,int> wn;
-	static Dictionary<string,int> wo;
 	public GUIManager guiManager;
 	bool InternetAvalible;
 	public UIInput customCode;
