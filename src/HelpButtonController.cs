@@ -27,10 +27,10 @@ public class HelpButtonController : MonoBehaviour {
 
 			} else {
 				// Parks the button far off screen instead of disabling it.
-				transform.position = new Vector3 (322, 100060 , -795);
+				transform.position = new Vector3 (xpos, 100060 , -795);
 			}
 		} else {
-			transform.position = new Vector3 (322, 100060 , -795);
+			transform.position = new Vector3 (xpos, 100060 , -795);
 		}
 
 
