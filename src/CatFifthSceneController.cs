@@ -58,7 +58,7 @@ public class CatFifthSceneController : MonoBehaviour {
 		}
 	}
 	void StoptPushAction() {
-		FinishAll = true;;
+		FinishAll = true;
 	}
 
 	void StartPushAction() {

@@ -54,7 +54,7 @@ public class DedFifthTurnipSceneController : MonoBehaviour {
 		}
 	}
 	void StoptPushAction() {
-		FinishAll = true;;
+		FinishAll = true;
 	}
 	void StartPushAction() {
 		transform.localEulerAngles = new Vector3 (0, 180, 0);

@@ -124,10 +124,9 @@ public class Manager : MonoBehaviour {
 		}
 	}
 	private bool ChangeCameraDirection(Vuforia.CameraDevice.CameraDirection direction) {
-		bool result = false;
 		Vuforia.CameraDevice.Instance.Stop();
 		Vuforia.CameraDevice.Instance.Deinit();
-		result |= Vuforia.CameraDevice.Instance.Init(direction);
+		bool result = Vuforia.CameraDevice.Instance.Init(direction);
 		Vuforia.CameraDevice.Instance.Start();
 		return result;
 	}
