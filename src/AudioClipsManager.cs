@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ArabicSupport;
 
 /// <summary>
 /// Plays the fixed clips and loads narration clips by name for the language stored in PlayerPrefs.

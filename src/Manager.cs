@@ -3,7 +3,6 @@ using System.Security.Cryptography;
 using System.Collections;
 using UnityEngine;
 using Boomlagoon.JSON;
-using ArabicSupport;
 
 public class Manager : MonoBehaviour {
 

@@ -77,15 +77,3 @@ namespace I2.Loc
 		public static bool HasLanguage(string language, bool allowDiscardingRegion, bool initialize) { return Languages.Contains(language); }
 	}
 }
-
-namespace ArabicSupport
-{
-	/// <summary>Empty: the scripts import the namespace but use none of it.</summary>
-	internal static class Unused { }
-}
-
-namespace TouchScript.Behaviors
-{
-	/// <summary>Empty: the scripts import the namespace but use none of it.</summary>
-	internal static class Unused { }
-}
