@@ -82,8 +82,8 @@ public class DownloadController : MonoBehaviour {
 			for (int Ind = 0; Ind < buttonsArray.Count; Ind++) {
 
 				IDictionary dic = (IDictionary) buttonsArray[Ind];
-				string str = (string) dic["id"];
-				dic.Add("check", CheckLanguageForErrors(str));
+				string languageID = (string) dic["id"];
+				dic.Add("check", CheckLanguageForErrors(languageID));
 			}
 
 			loadingLanguagesFinishedDelegate(buttonsArray);
@@ -122,8 +122,8 @@ public class DownloadController : MonoBehaviour {
 			for (int Ind = 0; Ind < buttonsArray.Count; Ind++) {
 
 				IDictionary dic = (IDictionary) buttonsArray[Ind];
-				string str = (string) dic["id"];
-				dic.Add("check", CheckLanguageForErrors(str));
+				string languageID = (string) dic["id"];
+				dic.Add("check", CheckLanguageForErrors(languageID));
 			}
 
 			loadingLanguagesFinishedDelegate(buttonsArray);
@@ -168,10 +168,10 @@ public class DownloadController : MonoBehaviour {
 			return;
 		}
 		langAddedPath = languageID;
-		StartCoroutine(ExtractObbDatasets(URLAdress));
+		StartCoroutine(DownloadAndUnzip(URLAdress));
 	}
 	
-	private System.Collections.IEnumerator ExtractObbDatasets(string adressurl)
+	private System.Collections.IEnumerator DownloadAndUnzip(string adressurl)
 	{
 		// GetDirectoryName strips the trailing slash, so ".../fr/" gives ".../fr", the language
 		// folder itself.
