@@ -27,8 +27,8 @@ public class DaughterForthTurnipSceneController : MonoBehaviour {
             }
 
 
-            // StartScene makes this branch schedule the timers once per start. Reset, first start and
-            // SceneStop clear it, so the next SceneStart schedules them again.
+            // StartScene makes this branch schedule the timers once per start. Reset, first start
+            // and SceneStop clear it, so the next SceneStart schedules them again.
             if (GameServer._instance.state == GameState.SceneStart && StartScene == false) {
 				StartScene = true;
 				transform.localEulerAngles = new Vector3(0, 270, 0);

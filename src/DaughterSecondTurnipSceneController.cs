@@ -20,8 +20,8 @@ public class DaughterSecondTurnipSceneController : MonoBehaviour {
                 StartScene = false;
                 CancelInvoke();
                 StartPush = false;
-                 // While the state stays Reset or SceneFirstStart, she is put back at the start pose every
-                 // step.
+                 // While the state stays Reset or SceneFirstStart, she is put back at the start pose
+                 // every step.
                  transform.position = new Vector3(287.1f , 79.3f , -1268.2f);
                  transform.localEulerAngles = new Vector3(0, 180, 0);
              }

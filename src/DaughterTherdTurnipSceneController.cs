@@ -25,8 +25,8 @@ public class DaughterTherdTurnipSceneController : MonoBehaviour {
 				anim.SetBool("pull",false);
             }
             
-            // StartScene makes this branch schedule the timers once per start. Reset, first start and
-            // SceneStop clear it for the next start.
+            // StartScene makes this branch schedule the timers once per start. Reset, first start
+            // and SceneStop clear it for the next start.
             if (GameServer._instance.state == GameState.SceneStart && StartScene == false) {					
 					StartScene = true;
 					transform.localEulerAngles = new Vector3(0, 270, 0);
